@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class bgControll : MonoBehaviour {
+	public spawnControll parrentControll;
+	public int stt;
+	public void setUp(int stt,float posX){
+		name = stt.ToString ();
+		this.stt = stt;
+		transform.position = new Vector3 (posX, 0, 0);
+		// Each child shows on a 4-in-10 roll (0 to 3), scaled by 0.5 to 1.1. The scale multiplies
+		// the existing one, so it compounds over repeated setUp calls.
+		foreach (Transform chill in transform) {
+			int rd = Random.Range (0, 10);
+			if (rd <= 3) {
+				chill.gameObject.SetActive (true);
+				chill.transform.localScale = chill.transform.localScale * Random.Range (0.5f, 1.1f);
+			} else {
+				chill.gameObject.SetActive (false);
+			}
+		}
+	}
+}
