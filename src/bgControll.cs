@@ -1,22 +1,29 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class bgControll : MonoBehaviour {
 	public spawnControll parrentControll;
 	public int stt;
+	List<Vector3> orgScales = new List<Vector3> ();
 	public void setUp(int stt,float posX){
 		name = stt.ToString ();
 		this.stt = stt;
 		transform.position = new Vector3 (posX, 0, 0);
-		// Each child shows on a 4-in-10 roll (0 to 3), scaled by 0.5 to 1.1. The scale multiplies
-		// the existing one, so it compounds over repeated setUp calls.
+		// Each child shows on a 4-in-10 roll (0 to 3), scaled by 0.5 to 1.1 of its scale as the
+		// tile was made.
+		int i = 0;
 		foreach (Transform chill in transform) {
+			if (orgScales.Count == i) {
+				orgScales.Add (chill.localScale);
+			}
 			int rd = Random.Range (0, 10);
 			if (rd <= 3) {
 				chill.gameObject.SetActive (true);
-				chill.transform.localScale = chill.transform.localScale * Random.Range (0.5f, 1.1f);
+				chill.transform.localScale = orgScales [i] * Random.Range (0.5f, 1.1f);
 			} else {
 				chill.gameObject.SetActive (false);
 			}
+			i++;
 		}
 	}
 }

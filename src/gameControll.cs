@@ -36,6 +36,7 @@ public class gameControll : MonoBehaviour{
 		instance = this;
 	}
 	public void Start(){
+		SoundControll.checkOnStart (indexMusic);
 	}
 
 	public void startGame(){

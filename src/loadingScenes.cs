@@ -17,6 +17,9 @@ public class loadingScenes : MonoBehaviour{
 	}
 
 	void LateUpdate(){
+		if (loading != null && !loading.isDone) {
+			loadingNum.text = (int)(loading.progress * 100) + "%";
+		}
 	}
 
 	public static loadingScenes getIntance(){

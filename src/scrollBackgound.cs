@@ -18,7 +18,7 @@ public class scrollBackgound : MonoBehaviour
     /// Offset wraps into [0,1): at pos 0.98 and speed 2, pos becomes 1.0 and then 0.0; the texture
     /// shift is pos - 0.5.
     /// </summary>
-    private void stick_run()
+    private void Update()
     {
         if (stickMan.flipVal > 0)
         {

@@ -30,6 +30,8 @@ public class SoundControll : MonoBehaviour {
 	/// These static helpers read instance directly, so they expect an Awake to have run already.
 	/// </summary>
 	public static void checkOnStart(int index = 0){
+		instance.musicOff = PlayerPrefs.GetInt (prefKey.musicOff) == 1;
+		instance.effectOff = PlayerPrefs.GetInt (prefKey.soundOff) == 1;
 		if (instance.musicOff) {
 			instance.musicSource.Stop ();
 		} else {

@@ -90,9 +90,7 @@ public class spawnControll : MonoBehaviour
             createBackround(s);
              createExplore();
         }
-        // Coin pools are sized by trapsPref.Length, but createItem ignores indexes not in
-        // itemPref.
-        for (int i = 0; i < trapsPref.Length; i++)
+        for (int i = 0; i < itemPref.Length; i++)
         {
             for (int j = 0; j < 50; j++)
             {

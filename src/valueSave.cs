@@ -46,6 +46,8 @@ public class valueSave : MonoBehaviour
 
     public void setPrefSound()
     {
+        PlayerPrefs.SetInt(prefKey.musicOff, SoundControll.instance.musicOff ? 1 : 0);
+        PlayerPrefs.SetInt(prefKey.soundOff, SoundControll.instance.effectOff ? 1 : 0);
     }
 
     public void setPref()
