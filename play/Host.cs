@@ -88,6 +88,7 @@ public static class Host {
 		if (player)
 			foreach (var i in Shown<itemControll>().Where(i => Vector3.Distance(i.transform.position, player.transform.position) < 6))
 				Console.WriteLine(i.name + " " + At(i.transform));
+		foreach (var t in Shown<Transform>().Where(t => t.name == "explosion")) Console.WriteLine("explosion " + At(t));
 		var sound = SoundControll.instance;
 		if (sound) {
 			Console.WriteLine("music " + sound.musicSource.clip?.name + (sound.musicSource.isPlaying ? " playing" : " stopped") + (AudioListener.pause ? ", all sound paused" : ""));

@@ -118,7 +118,7 @@ public static class Scenes {
 		spawn.trapsPref = new[] { Trap(0, "trap"), Trap(1, "mine"), Trap(2, "weed") };
 		spawn.trapsPref[1].GetComponent<trapControll>().explosion = true;
 		spawn.trapsPref[2].GetComponent<trapControll>().canThrough = true;
-		spawn.exploPref = Prefab(Make("explosion"));
+		spawn.exploPref = Prefab(Make("explosion", active: false));
 		var tile = Make("tile");
 		tile.AddComponent<bgControll>();
 		Make("rock", tile.transform, -5, -4);
