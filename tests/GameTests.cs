@@ -33,7 +33,7 @@ public class GameTests {
 	static Transform Player => stick_controll.instance.transform;
 	static trapControll TrapAt(int type, Vector3 at) {
 		Engine.All<spawnControll>().First().spawnTrap(type, at);
-		var trap = Engine.All<trapControll>().Last(t => t.gameObject.activeSelf && t.id == type && t.transform.position.x == at.x);
+		var trap = Engine.All<trapControll>().Last(t => t.gameObject.activeInHierarchy && t.id == type && t.transform.position.x == at.x);
 		trap.transform.position = at;
 		return trap;
 	}
@@ -121,7 +121,7 @@ public class GameTests {
 		Run("touch 0 1", "wait 2", "touch 1 0", "wait 24");
 		Assert.NotEqual(0, texture.mainTextureOffset.x);
 		Assert.Equal(new[] { 2, 3, 4 }, Engine.All<bgControll>().Select(b => b.stt).OrderBy(s => s));
-		var placed = Engine.All<itemControll>().Where(i => i.gameObject.activeSelf).ToList();
+		var placed = Engine.All<itemControll>().Where(i => i.gameObject.activeInHierarchy).ToList();
 		Assert.Contains(placed, i => i is useItemControll && i.backGroundIndex == 4);
 		Assert.DoesNotContain(placed, i => i.backGroundIndex < 1);
 	}

@@ -55,6 +55,7 @@ namespace UnityEngine {
 			Time.timeScale = 1;
 			AudioListener.pause = false;
 			Input.touching = false;
+			Input.axes.Clear();
 			Input.Next();
 			PlayerPrefs.values = null;
 			SceneManagement.SceneManager.LoadScene(0);

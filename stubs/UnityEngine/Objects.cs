@@ -76,7 +76,6 @@ namespace UnityEngine {
 		public Transform transform { get; }
 		public override string name { get; set; }
 		public GameObject gameObject => this;
-		public bool activeSelf => active;
 		public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
 		public GameObject(string name) {
@@ -141,7 +140,6 @@ namespace UnityEngine {
 			set => local = parent == null ? value : value - parent.position;
 		}
 		public Vector3 up => rotation * new Vector3(0, 1, 0);
-		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
 		public Transform Find(string n) => children.FirstOrDefault(c => c.name == n);
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
