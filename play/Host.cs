@@ -89,6 +89,11 @@ public static class Host {
 			foreach (var i in Shown<itemControll>().Where(i => Vector3.Distance(i.transform.position, player.transform.position) < 6))
 				Console.WriteLine(i.name + " " + At(i.transform));
 		foreach (var t in Shown<Transform>().Where(t => t.name == "explosion")) Console.WriteLine("explosion " + At(t));
+		foreach (var b in Shown<scrollBackgound>())
+			Console.WriteLine("background offset " + b.GetComponent<Renderer>().material.mainTextureOffset.x.ToString("0.000", CultureInfo.InvariantCulture));
+		if (player)
+			foreach (var d in Shown<Transform>().Where(t => t.parent && t.parent.GetComponent<bgControll>() && Vector3.Distance(t.position, player.transform.position) < 10))
+				Console.WriteLine("decoration " + d.name + " " + At(d) + " scale " + d.localScale.x.ToString("0.00", CultureInfo.InvariantCulture));
 		var sound = SoundControll.instance;
 		if (sound) {
 			Console.WriteLine("music " + sound.musicSource.clip?.name + (sound.musicSource.isPlaying ? " playing" : " stopped") + (AudioListener.pause ? ", all sound paused" : ""));
