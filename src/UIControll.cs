@@ -11,9 +11,9 @@ public class UIControll : MonoBehaviour {
 	}
 
 	public void showScore(int score){
-		// Child 0 is shown once the score reaches the stored best, and nothing here hides it
+		// Child 0 is shown once the score passes the stored best, and nothing here hides it
 		// again.
-		if (score >= valueSave.instance.highestScore) {
+		if (score > valueSave.instance.highestScore) {
 			scoreText.transform.GetChild (0).gameObject.SetActive (true);
 		}
 		scoreText.text = "Score:" + score;

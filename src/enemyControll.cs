@@ -81,7 +81,9 @@ public class enemyControll : characterControll {
 	}
 
 	public override void changeSpeedDone(){
-		playAnim ("swimming");
+		if (!died) {
+			playAnim ("swimming");
+		}
 		beMissle = false;
 	}
 

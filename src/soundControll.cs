@@ -92,12 +92,12 @@ public class SoundControll : MonoBehaviour {
 	}
 
 	IEnumerator playEffectByTimes(AudioClip clip, int times, bool pauseMusic) {
-		if (pauseMusic) {
-			musicSource.Pause ();
-		}
-
 		if (clip == null) {
 			yield break;
+		}
+
+		if (pauseMusic) {
+			musicSource.Pause ();
 		}
 
 		audioSource.clip = clip;

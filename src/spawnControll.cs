@@ -418,8 +418,8 @@ public class spawnControll : MonoBehaviour
 
         if (tmp != currentBgStt)
         {
-            bgShowing(tmp);
             currentBgStt = tmp;
+            bgShowing(tmp);
         }
     }
 
