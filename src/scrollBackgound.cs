@@ -15,8 +15,8 @@ public class scrollBackgound : MonoBehaviour
     }
 
     /// <summary>
-    /// Offset wraps into [0,1): at pos 0.98 and speed 2, pos becomes 1.0 and then 0.0; the texture
-    /// shift is pos - 0.5.
+    /// Offset wraps into [0,1): at pos 0.999 and speed 2, pos becomes 1.001 and then 0.001; the
+    /// texture shift is pos - 0.5.
     /// </summary>
     private void Update()
     {

@@ -128,8 +128,7 @@ public class spawnControll : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns up to num free pooled objects with this id and makes more when too few. The loop
-    /// bound shrinks as the pool grows, so fewer may be made than the shortfall.
+    /// Returns up to num free pooled objects with this id and makes more when too few.
     /// </summary>
     private List<useItemControll> getItems(int id, int num)
     {
@@ -262,7 +261,7 @@ public class spawnControll : MonoBehaviour
     }
 
     /// <summary>
-    /// Builds a diamond, with rows 1..n then n+1 down to 2. For n=3 that gives 1,2,3,4,3,2.
+    /// Builds a diamond, with rows 1..n then n-1 down to 0. For n=3 that gives 1,2,3,2,1,0.
     /// </summary>
     public void createSquareCoins(int squareLenght, Vector3 startPos, float posPerOne, float distanceLine)
     {
