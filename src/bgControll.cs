@@ -12,16 +12,16 @@ public class bgControll : MonoBehaviour {
 		// Each child shows on a 4-in-10 roll (0 to 3), scaled by 0.5 to 1.1 of its scale as the
 		// tile was made.
 		int i = 0;
-		foreach (Transform chill in transform) {
+		foreach (Transform child in transform) {
 			if (orgScales.Count == i) {
-				orgScales.Add (chill.localScale);
+				orgScales.Add (child.localScale);
 			}
 			int rd = Random.Range (0, 10);
 			if (rd <= 3) {
-				chill.gameObject.SetActive (true);
-				chill.transform.localScale = orgScales [i] * Random.Range (0.5f, 1.1f);
+				child.gameObject.SetActive (true);
+				child.transform.localScale = orgScales [i] * Random.Range (0.5f, 1.1f);
 			} else {
-				chill.gameObject.SetActive (false);
+				child.gameObject.SetActive (false);
 			}
 			i++;
 		}

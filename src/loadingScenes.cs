@@ -36,8 +36,8 @@ public class loadingScenes : MonoBehaviour{
 		}
 
 		// All children are shown for the duration of the load and hidden once it completes.
-		foreach (Transform chill in transform) {
-			chill.gameObject.SetActive (true);
+		foreach (Transform child in transform) {
+			child.gameObject.SetActive (true);
 		}
 		StartCoroutine (loadingScene());
 	}
@@ -47,8 +47,8 @@ public class loadingScenes : MonoBehaviour{
 		while (!loading.isDone) {
 			yield return null;
 		}
-		foreach (Transform chill in transform) {
-			chill.gameObject.SetActive (false);
+		foreach (Transform child in transform) {
+			child.gameObject.SetActive (false);
 		}
 	}
 }

@@ -349,44 +349,44 @@ public class spawnControll : MonoBehaviour
         if (typeIt == 0)
         {
             int lines = Random.Range(1, 5);
-            int ob = Random.Range(3, 10);
+            int num = Random.Range(3, 10);
             int[] numPerLine = new int[lines];
             Vector3 pos = new Vector3(posX, Random.Range(-3, 3), 0);
             for (int i = 0; i < lines; i++)
             {
-                numPerLine[i] = ob;
+                numPerLine[i] = num;
             }
             createLineCoins(numPerLine, pos, 1, 1);
         }
         else if (typeIt == 1)
         {
             int lines = Random.Range(1, 5);
-            int ob = Random.Range(3, 10);
+            int num = Random.Range(3, 10);
             int[] numPerLine = new int[lines];
             Vector3 pos = new Vector3(posX, Random.Range(-3, 3), 0);
             for (int i = 0; i < lines; i++)
             {
-                numPerLine[i] = ob;
+                numPerLine[i] = num;
             }
             createLineCoins2(numPerLine, pos, 1.5f, 1.5f);
         }
         if (typeIt == 2)
         {
-            int ob = Random.Range(3, 7);
+            int num = Random.Range(3, 7);
             Vector3 pos = new Vector3(posX, Random.Range(-3, 3), 0);
-            createSquareCoins(ob, pos, 0.75f, 0.75f);
+            createSquareCoins(num, pos, 0.75f, 0.75f);
         }
         if (typeIt == 3)
         {
-            int ob = Random.Range(3, 7);
+            int num = Random.Range(3, 7);
             Vector3 pos = new Vector3(posX, Random.Range(-3, 3), 0);
-            createTriangleCoins(ob, pos, 0.75f, 0.75f);
+            createTriangleCoins(num, pos, 0.75f, 0.75f);
         }
         if (typeIt == 4)
         {
-            int ob = Random.Range(3, 7);
+            int num = Random.Range(3, 7);
             Vector3 pos = new Vector3(posX, Random.Range(-3, 3), 0);
-            createHeartCoins(ob, pos, 0.75f, 0.75f);
+            createHeartCoins(num, pos, 0.75f, 0.75f);
         }
     }
     /// <summary>
@@ -413,12 +413,12 @@ public class spawnControll : MonoBehaviour
     {
         float pos = stick_x/(bgWide/2);
         float pos2 = stick_x / bgWide;
-        int tmp = (int)pos - (int)pos2;
+        int bgStt = (int)pos - (int)pos2;
 
-        if (tmp != currentBgStt)
+        if (bgStt != currentBgStt)
         {
-            currentBgStt = tmp;
-            bgShowing(tmp);
+            currentBgStt = bgStt;
+            bgShowing(bgStt);
         }
     }
 

@@ -54,10 +54,10 @@ public class stick_controll : characterControll
                     move();
                     // One point per whole x unit moved past the best so far; moving back gives
                     // nothing.
-                    int _tmp = (int)transform.position.x - curPos;
-                    if (_tmp > 0)
+                    int _gained = (int)transform.position.x - curPos;
+                    if (_gained > 0)
                     {
-                        gameControll.instance.addScore(_tmp);
+                        gameControll.instance.addScore(_gained);
                         curPos = (int)transform.position.x;
                     }
                 }
