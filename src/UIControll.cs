@@ -22,9 +22,8 @@ public class UIControll : MonoBehaviour {
 
 	public void showEnd(int score){
 		endBoard.SetActive (true);
-		int highScore = valueSave.instance.highestScore;
 		endBoard.transform.Find ("txtScore").GetComponent<Text> ().text = score.ToString();
-		endBoard.transform.Find ("txtHighestScore").GetComponent<Text> ().text = highScore.ToString();
+		endBoard.transform.Find ("txtHighestScore").GetComponent<Text> ().text = valueSave.instance.highestScore.ToString();
 	}
 	/// <summary>
 	/// Only codes 5 and 9 to 13 act. Both 9 and 11 reload the active scene through -1.

@@ -19,7 +19,7 @@ public class bgControll : MonoBehaviour {
 			int rd = Random.Range (0, 10);
 			if (rd <= 3) {
 				child.gameObject.SetActive (true);
-				child.transform.localScale = orgScales [i] * Random.Range (0.5f, 1.1f);
+				child.localScale = orgScales [i] * Random.Range (0.5f, 1.1f);
 			} else {
 				child.gameObject.SetActive (false);
 			}

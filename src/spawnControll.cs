@@ -67,7 +67,7 @@ public class spawnControll : MonoBehaviour
         GameObject ob = Instantiate(trapsPref[indexs], new Vector3(0,100,0), Quaternion.identity, listTraps);
         trapsPool.Add(ob.GetComponent<trapControll>());
         ob.GetComponent<trapControll>().parrentControll = this;
-        ob.gameObject.SetActive(false);
+        ob.SetActive(false);
     }
     private void createBackround(int stt = 0)
     {
@@ -395,7 +395,7 @@ public class spawnControll : MonoBehaviour
     private void checkTrapItemOut()
     {
         List<useItemControll> itToRemove = itemUsing.Where(s => s.backGroundIndex <= currentBgStt - 2).ToList();
-        List<trapControll> trapToRemove = trapUsing.Where(s => s.backGroundIndex <= currentBgStt - 2).ToList(); ;
+        List<trapControll> trapToRemove = trapUsing.Where(s => s.backGroundIndex <= currentBgStt - 2).ToList();
         foreach (useItemControll it in itToRemove)
         {
             it.unSpawn();

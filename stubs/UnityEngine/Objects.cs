@@ -75,7 +75,6 @@ namespace UnityEngine {
 		public string tag = "Untagged";
 		public Transform transform { get; }
 		public override string name { get; set; }
-		public GameObject gameObject => this;
 		public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
 		public GameObject(string name) {
